@@ -29,7 +29,7 @@ public class BattlePlane : AirPlane
     private bool Fly_mark;
 
 
-    private Vector3[] keyPoint;
+    public Vector3[] keyPoint;
     private int keyCount; //关键点数量
 
     //自动飞行部分
@@ -881,6 +881,7 @@ public class BattlePlane : AirPlane
         originAngley = -8;
         originAnglex = 0;
         originAnglez = 0;
+        failDownAnglex = 30; failRotateAnglez = 30; isFailRotateLeft = true;
         transform.eulerAngles = new Vector3(0, originAngley, 0);
 
         minUpSpeed = 60;

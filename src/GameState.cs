@@ -1,0 +1,4 @@
+public class GameState {
+	public enum State { HomePage, PlaneShow, MyPlane, Shop, SelectTask }
+	public static State state, preState;
+}

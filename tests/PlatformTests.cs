@@ -1,0 +1,147 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Xunit;
+
+// Job 19: Platform through the Android activity and ad SDK stand-ins, as the game calls them.
+// Platform.init() runs once a process, so each test calls it (a no-op after the first) and measures changes, not absolutes.
+public class PlatformTests
+{
+    static void Init()
+    {
+        Fresh.Start();
+        Platform.init();
+    }
+
+    static Platform InScene()
+    {
+        Fresh.Start();
+        Application.LoadLevel("1.PlaneShow");
+        Fresh.Frames(5);
+        return Object.FindObjectsOfType<Platform>()[0];
+    }
+
+    [Fact]
+    public void InitConnectsTheActivityWithALaunchWait()
+    {
+        Init();
+        Assert.NotNull(Platform.currentActivity);
+        Assert.InRange(Platform.lanuchWaitTime, 0.1f, 5f);
+    }
+
+    [Fact]
+    public void NotificationsAreSetAndCancelled()
+    {
+        Init();
+        var log = new StringWriter();
+        TextWriter stdout = Console.Out;
+        Console.SetOut(log);
+        try
+        {
+            Platform.setNotification(3, false, 60, "Plane", Platform.notification[3]);
+            Platform.setNotification(4, false, 90, "Plane", Platform.notification[4]);
+            Platform.cancleNotification(4);
+            Assert.Contains(Platform.notification[3], log.ToString());
+            Assert.Contains("4 cancelled", log.ToString());
+            Platform.cancleAllNotification();
+            Assert.Contains("3 cancelled", log.ToString());
+        }
+        finally
+        {
+            Console.SetOut(stdout);
+        }
+    }
+
+    [Fact]
+    public void CoinsAndMoneyAreStored()
+    {
+        Init();
+        Assert.True(Platform.saveCoins(123));
+        Assert.True(Platform.saveMoney(4567));
+        Assert.Equal(123, Platform.readCoins());
+        Assert.Equal(4567, Platform.readMoney());
+    }
+
+    [Fact]
+    public void DailyBonusIsTakenOnceADay()
+    {
+        Init();
+        Assert.True(Platform.canShowDailyBonus());
+        Assert.False(Platform.hasGetTodayBonus());
+        Assert.Equal(1, Platform.getDailyBonusDay());
+        Platform.setDailyBonusDay();
+        Assert.False(Platform.canShowDailyBonus());
+        Assert.True(Platform.hasGetTodayBonus());
+        Assert.Equal(1, Platform.getDailyBonusDay());
+    }
+
+    [Fact]
+    public void OfferCountsDownUntilCompleted()
+    {
+        Init();
+        Platform.startTimeLimitedOffer();
+        Fresh.Seconds(2);
+        Assert.InRange(Platform.getRemainLimitedTime(), 86396, 86398);
+        Platform.completeCurrentTimeLimitedOffer();
+        Assert.Equal(-1, Platform.getRemainLimitedTime());
+    }
+
+    [Fact]
+    public void RewardVideoPaysByTheOpenPage()
+    {
+        InScene();
+        UIPlanShowController ui = PlaneShowGameManager.instance.uicontroller;
+        int gold = GameData.gold;
+        Platform.playRewardVideo();
+        Assert.Equal(gold + 2, GameData.gold);
+        Assert.True(ui.isShowRewardPopWindow);
+        Assert.NotNull(UIRewrdPopWindow.instance);
+
+        PlaneShowGameManager.instance.BuyEnergy();
+        Fresh.Frames(2);
+        GameData.currentEnergy = 5;
+        GameData.setEnergy(5);
+        GameData.setEnergyNeedTime(6000);
+        Platform.playRewardVideo();
+        Assert.Equal(6, GameData.readEnergy());
+        Assert.Equal(4800, GameData.readEnergyNeedTime());
+
+        ui.BuyMoney();
+        Fresh.Frames(2);
+        int money = GameData.money;
+        Platform.playRewardVideo();
+        Assert.Equal(money + 200, GameData.money);
+        Assert.Equal(gold + 2, GameData.gold);
+    }
+
+    [Fact]
+    public void PurchasesPayGoldOrMoneyAndMostEndAds()
+    {
+        Platform p = InScene();
+        int gold = GameData.gold, money = GameData.money;
+        Platform.showFeatureView(FeatureViewPosType.BOTTOM);
+        p.onPurcaseSuccess("product_1");
+        Assert.Equal(gold + 40, GameData.gold);
+        Assert.False(Platform.getAdFree());
+        Assert.True(Adunion4Unity.Instance.isBannerShowing);
+        p.onPurcaseSuccess("product_8");
+        Assert.Equal(money + 26000, GameData.money);
+        Assert.True(Platform.getAdFree());
+        Assert.False(Adunion4Unity.Instance.isBannerShowing);
+        p.onPurcaseSuccess("product_2");
+        Assert.Equal(gold + 144, GameData.gold);
+        GameData.Load();
+        Assert.Equal(gold + 144, GameData.gold);
+        Assert.Equal(money + 26000, GameData.money);
+    }
+
+    [Fact]
+    public void VideoButtonIsAlwaysPressable()
+    {
+        Platform p = InScene();
+        GameData.canPressVedioReward = false;
+        p.setVideoButton("0");
+        Assert.True(GameData.canPressVedioReward);
+    }
+}
