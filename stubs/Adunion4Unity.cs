@@ -44,4 +44,4 @@ public class AdVedioCallBack
     }
 }
 
-public enum FeatureViewPosType { TOP, MIDDLE, BOTTOM }
+public enum FeatureViewPosType { MIDDLE }

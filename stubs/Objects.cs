@@ -157,8 +157,6 @@ namespace UnityEngine
         public Renderer renderer => GetComponent<Renderer>();
         public GUITexture guiTexture => GetComponent<GUITexture>();
         public GUIText guiText => GetComponent<GUIText>();
-        public Camera camera => GetComponent<Camera>();
-        public AudioSource audio => GetComponent<AudioSource>();
         public T AddComponent<T>() where T : Component => (T)Add(typeof(T));
         public Component AddComponent(Type componentType) => Add(componentType);
         public T GetComponent<T>() => comps.OfType<T>().FirstOrDefault();
@@ -192,8 +190,6 @@ namespace UnityEngine
         public Renderer renderer => go.renderer;
         public GUITexture guiTexture => go.guiTexture;
         public GUIText guiText => go.guiText;
-        public Camera camera => go.camera;
-        public AudioSource audio => go.audio;
         public T GetComponent<T>() => go.GetComponent<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
     }
@@ -254,17 +250,13 @@ namespace UnityEngine
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public Transform FindChild(string name) => children.FirstOrDefault(c => c.name == name);
-        public void Translate(Vector3 translation) => position += translation;
-        public void Rotate(Vector3 eulerAngles) => localRotation = localRotation * Quaternion.Euler(eulerAngles);
         public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - position);
-        public Vector3 TransformPoint(Vector3 position) => this.position + rotation * position;
     }
 
     public class Renderer : Component
     {
         public Material sharedMaterial = new Material();
         public bool enabled = true;
-        public Material material => sharedMaterial;
     }
 
     public class Material : Object
@@ -299,7 +291,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         bool paused;
-        public bool loop;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; paused = false; }
         public void Stop() { isPlaying = paused = false; }
@@ -325,7 +316,7 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
     }
 
-    public enum WrapMode { Default, Once, Loop, PingPong, ClampForever }
+    public enum WrapMode { Once, Loop, PingPong }
 
     public sealed class AnimationState : TrackedReference
     {

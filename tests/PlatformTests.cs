@@ -120,7 +120,7 @@ public class PlatformTests
     {
         Platform p = InScene();
         int gold = GameData.gold, money = GameData.money;
-        Platform.showFeatureView(FeatureViewPosType.BOTTOM);
+        Platform.showFeatureView(FeatureViewPosType.MIDDLE);
         p.onPurcaseSuccess("product_1");
         Assert.Equal(gold + 40, GameData.gold);
         Assert.False(Platform.getAdFree());
