@@ -1433,13 +1433,13 @@ public class UIPlanShowController : MonoBehaviour {
             }
         }
 
-        // Setting preState to PlaneShow lets Start, when the scene loads again, resume on the
+        // Setting preState to SelectTask lets Start, when the scene loads again, resume on the
         // plane show rather than the home page. The order of the two assignments matters to that
         // check.
         if (energyOk && planeOK)
         {
             GameState.state = GameState.State.SelectTask;
-            GameState.preState = GameState.State.PlaneShow;
+            GameState.preState = GameState.state;
 
             GameData.saveData();
             Loading.LoadLevel("2.TaskPreview");

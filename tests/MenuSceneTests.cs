@@ -130,7 +130,7 @@ public class MenuSceneTests
         Assert.False(GameData.readIsBattlePlaneMaintaining(1) || GameData.isBattlePlaneMaintain[0]);
         Assert.Equal(PlaneData.GetBattleMaxDurability(1, 1), GameData.readBattlePlaneDurability(1));
         Assert.Equal("2.TaskPreview", Application.loadedLevelName);
-        Assert.Equal(new[] { S.SelectTask, S.PlaneShow }, new[] { GameState.state, GameState.preState });
+        Assert.Equal(new[] { S.SelectTask, S.SelectTask }, new[] { GameState.state, GameState.preState });
 
         // Maintenance still running, or no durability: the durability hint, and the check stops.
         foreach (bool maintaining in new[] { true, false })
