@@ -65,6 +65,7 @@ public static class Commands
             case "key" when a.Length == 2 && Enum.TryParse(a[1], out KeyCode k):
                 Input.PressKey(k);
                 PlayerLoop.Frame();
+                PlayerLoop.Frame(); // the screen the key opened or closed is in place
                 return;
             case "tilt" when a.Length == 3 && n != null:
                 Input.acceleration = new Vector3(n[1], n[2], 0);
