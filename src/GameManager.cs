@@ -77,6 +77,7 @@ public class GameManager : MonoBehaviour
 		UITimeLeft.timeLeft = BattleSceneLoader.task.timeLimit;
 		UITimeLeft.isCounting = PlayingMethod.method != PlayingMethod.Method.BattlePassRing;
 		UITimeCount.hasPassedTime = 0;
+		UITimeCount.second = 0;
 		UITimeCount.isCounting = true;
 	}
 

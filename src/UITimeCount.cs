@@ -5,7 +5,7 @@ public class UITimeCount : MonoBehaviour
 {
 	public static int hasPassedTime;
 	public static bool isCounting;
-	private float second;
+	public static float second;
 
 	void Update()
 	{

@@ -265,11 +265,7 @@ namespace UnityEngine
         public Texture mainTexture;
     }
 
-    public class GUIElement : Behaviour
-    {
-    }
-
-    public class GUITexture : GUIElement
+    public class GUITexture : Behaviour
     {
         public Texture texture;
         public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
@@ -279,7 +275,7 @@ namespace UnityEngine
         public bool HitTest(Vector3 screenPosition, Camera camera) => HitTest(screenPosition);
     }
 
-    public class GUIText : GUIElement
+    public class GUIText : Behaviour
     {
         public string text = "";
     }

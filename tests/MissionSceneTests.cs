@@ -152,6 +152,9 @@ public class MissionSceneTests
     public void RingCourseFollowsThePathScoresRingsAndJudgesTime()
     {
         TakeOff(1);
+        // The path's spline runs from the second to the second-last node of the file.
+        Assert.True(Vector3.Distance(new Vector3(0, 120, 900), Plane.keyPoint[0]) < 0.01f);
+        Assert.True(Vector3.Distance(new Vector3(0, 120, 3100), Plane.keyPoint[11]) < 0.01f);
         Until(() => Plane.hasEnd, 30 * 80);
         Assert.Equal(12, RingController.ringCount);
         Assert.All(RingController.rate, r => Assert.InRange(r, 0, 1));
@@ -185,15 +188,6 @@ public class MissionSceneTests
         Plane.transform.position = k[6] - (k[6] - k[5]).normalized * 2 + side * 15;
         Until(() => Plane.transform.position.z > k[6].z + 5, 30);
         Assert.InRange(RingController.rate[6], 0.45f, 0.55f);
-    }
-
-    [Fact]
-    public void PathKeyPointsRunFromTheSecondToTheSecondLastNode()
-    {
-        TakeOff(1);
-        Assert.Equal(12, Plane.keyPoint.Length);
-        Assert.True(Vector3.Distance(new Vector3(0, 120, 900), Plane.keyPoint[0]) < 0.01f);
-        Assert.True(Vector3.Distance(new Vector3(0, 120, 3100), Plane.keyPoint[11]) < 0.01f);
     }
 
     [Fact]
@@ -267,6 +261,12 @@ public class MissionSceneTests
         Assert.Equal(GameManager.FailReason.None, GameManager.instance.failReason);
         Assert.Equal(180, UITimeLeft.timeLeft, 0);
         Assert.Equal(0, Plane.transform.position.z, 0);
+        // A retry mid-second starts the clock from a whole zero.
+        Commands.Run("wait 2.5");
+        Commands.Run("key Escape");
+        Click("retry");
+        Commands.Run("wait 0.8");
+        Assert.Equal(0, UITimeCount.hasPassedTime);
 
         Commands.Run("key Escape");
         Click("menuBt");
