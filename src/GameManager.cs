@@ -53,6 +53,7 @@ public class GameManager : MonoBehaviour
 
 	public void Menu()
 	{
+		UIPause.instance.Hide();
 		Time.timeScale = 1;
 		Loading.LoadLevel("1.PlaneShow");
 	}
@@ -86,11 +87,12 @@ public class GameManager : MonoBehaviour
 		UITimeLeft.isCounting = UITimeCount.isCounting = false;
 	}
 
-	// The result is recorded once, delay seconds after the first call.
+	// The mission ends: both clocks stop, and the result is recorded once, delay seconds after the first call.
 	public void Complete(float delay)
 	{
 		if (isComplete) return;
 		isComplete = true;
+		StopCountTime();
 		completeDelay = delay;
 	}
 
@@ -111,6 +113,8 @@ public class GameManager : MonoBehaviour
 		else
 			Platform.flurryEvent_onGameFail(task.levelID);
 		GameData.saveData();
-		Debug.Log((win ? "Mission success" : "Mission failed: " + failReason) + ", " + UITimeCount.hasPassedTime + " s");
+		string ring = PlayingMethod.method != PlayingMethod.Method.BattlePassRing ? ""
+			: (BattlePlane.instance.isMasterLevel ? ", master level" : "") + ", hit rate " + RingController.hit_rate.ToString("0.00");
+		Debug.Log((win ? "Mission success" : "Mission failed: " + failReason) + ring + ", " + UITimeCount.hasPassedTime + " s");
 	}
 }

@@ -360,7 +360,7 @@ public class Platform : MonoBehaviour {
             GameData.currentEnergy = newEnergy;
 
             GameData.setEnergy(GameData.currentEnergy);
-			GameData.energyNeedTime = GameData.readEnergyNeedTime() - 1200;//  减少 20 分钟
+			GameData.energyNeedTime = (int)EnergyTiming.instance.GetTimeLeft() - 1200;//  减少 20 分钟
 
             if (GameData.energyNeedTime <= 0)
             {

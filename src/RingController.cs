@@ -18,6 +18,7 @@ public class RingController : MonoBehaviour
 			ringCount = k.Length;
 			rate = new float[ringCount];
 			passed = new bool[ringCount];
+			hit_rate = 0;
 			for (int i = 0; transform.childCount < ringCount; i++)
 			{
 				GameObject ring = new GameObject("ring" + i);

@@ -27,8 +27,8 @@ public class UIDailyReward : MonoBehaviour
 			dailyClaim.isClick = false;
 			GameData.money += 200 * day;
 			GameData.setMoney(GameData.money);
-			GameData.saveData();
 			Platform.setDailyBonusDay();
+			GameData.saveData();
 			Platform.flurryEvent_onGetDailyReward(day);
 			PlaneShowGameManager.instance.SetState(GameState.state);
 		}

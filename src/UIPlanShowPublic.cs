@@ -150,6 +150,7 @@ public class UIPlanShowPublic : MonoBehaviour
 					GameData.currentEnergy = 10;
 					GameData.setEnergy(GameData.currentEnergy);
 					GameData.saveData();
+					Show();
 				}
 				// Splits seconds into h:m:s; 3725 seconds shows as 01:02:05.
 				int hour = (int)leftTime/3600;

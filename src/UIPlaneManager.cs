@@ -80,7 +80,7 @@ public class UIPlaneManager : MonoBehaviour
 		currentBattlePlane.transform.localScale = Vector3.one * 2;
 		
 		currentBattlePlane_down = (GameObject)GameObject.Instantiate(Resources.Load(path));
-		currentBattlePlane_down.transform.position = battlePlanePos;
+		currentBattlePlane_down.transform.position = new Vector3(battlePlanePos.x, 0, battlePlanePos.z);
 		currentBattlePlane_down.transform.eulerAngles = new Vector3(0, 270, 180);
 		currentBattlePlane_down.transform.localScale = Vector3.one * 2;
 		

@@ -26,6 +26,8 @@ public class UISetting : MonoBehaviour
 		if (notifyToggle.isClick) {
 			notifyToggle.isClick = false;
 			GameData.setIsNotification(!GameData.isNotification);
+			if (!GameData.isNotification)
+				Platform.cancleAllNotification();
 			GameData.saveData();
 			Refresh();
 		} else if (steerToggle.isClick) {

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Shop: holds the coin and money pages (UICoin, UIMoney) and the values (UIShopValue); back returns to the state before the shop.
+// Shop: holds the coin and money pages (UICoin, UIMoney); back returns to the state before the shop.
 public class UIShop : MonoBehaviour
 {
 	public Button shopBack;

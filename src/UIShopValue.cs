@@ -1,6 +1,7 @@
 using UnityEngine;
 
-// Gold and money shown in the shop; Platform.onPurcaseSuccess updates them when there is no header bar.
+// Gold and money for a shop shown without the header bar, set when it wakes; Platform.onPurcaseSuccess updates them.
+// UI/Home/UIShop holds none: the shop always opens under the header bar, whose figures stay in step.
 public class UIShopValue : MonoBehaviour
 {
 	public GUIText goldValue;

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -57,6 +56,7 @@ public class MenuSceneTests
     {
         Open();
         Assert.Equal(4, Object.FindObjectsOfType<Renderer>().Count(r => r.name == "body"));
+        Assert.Equal(2, Object.FindObjectsOfType<Renderer>().Count(r => r.name == "body" && r.transform.position.y == 0));
         Assert.Equal(new[] { 1, 1 }, new[] { Ctrl.planeManager.showingPassengerPlane, Ctrl.planeManager.showingBattlePlane });
         Assert.True(GameData.readIsStartSale() && GameData.isOnSale && PlayerPrefs.GetInt("isOnSale") == 1);
         Assert.InRange(SaleTiming.instance.GetTimeLeft(), 151190, 151200);
@@ -234,6 +234,12 @@ public class MenuSceneTests
         Assert.InRange(EnergyTiming.instance.GetPassedTime(), 0, 1);
         Assert.Equal(7, UIPlanShowPublic.instance.energy_grid.Count(g => g.activeInHierarchy));
 
+        // Less than a refill step passed, but the time left is up: full, every slot shown.
+        SetEnergy(9, 1000, 1100);
+        Fresh.Frames(6);
+        Assert.Equal(10, GameData.readEnergy());
+        Assert.Equal(10, UIPlanShowPublic.instance.energy_grid.Count(g => g.activeInHierarchy));
+
         SetEnergy(8, 2400, 99999);
         Fresh.Frames(6);
         Assert.Equal(new[] { 10, 0 }, new[] { GameData.readEnergy(), GameData.readEnergyNeedTime() });
@@ -313,10 +319,7 @@ public class MenuSceneTests
     [Fact]
     public void Job10_TutorialTakesTheRightArrowThenTheTask()
     {
-        TextWriter stdout = System.Console.Out;
-        StringWriter log = new StringWriter();
-        System.Console.SetOut(log);
-        try
+        string log = Fresh.Logged(() =>
         {
             ToPlaneShow(tutorialDone: false);
             Assert.True(MonoInstance<TurtorialManager>.instance.isInTurtorial);
@@ -327,14 +330,10 @@ public class MenuSceneTests
             Assert.False(PlaneShowCamera.isPassengerPlane);
             Assert.Equal(S.PlaneShow, GameState.state);
             Run("click task");
-            Assert.Equal("2.TaskPreview", Application.loadedLevelName);
-            Assert.True(GameData.isTurtorialDone && PlayerPrefs.GetInt("isTurtorialDone") == 1);
-            Assert.Contains("flurry: onTutorial 1", log.ToString());
-            Assert.Contains("flurry: onTutorial 2", log.ToString());
-        }
-        finally
-        {
-            System.Console.SetOut(stdout);
-        }
+        });
+        Assert.Equal("2.TaskPreview", Application.loadedLevelName);
+        Assert.True(GameData.isTurtorialDone && PlayerPrefs.GetInt("isTurtorialDone") == 1);
+        Assert.Contains("flurry: onTutorial 1", log);
+        Assert.Contains("flurry: onTutorial 2", log);
     }
 }

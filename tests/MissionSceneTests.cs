@@ -120,6 +120,7 @@ public class MissionSceneTests
         Until(() => Plane.isSuccess, 30 * 80);
         Commands.Run("wait 1");
         Assert.True(Plane.isOnRunway && Plane.fly_speed == 0);
+        Assert.False(UITimeLeft.isCounting || UITimeCount.isCounting);
         Assert.InRange(Plane.transform.position.z, 3400, 3800);
         Assert.Equal(20, Plane.transform.position.y);
         Assert.True(MonoInstance<AudioController>.instance.audioSources[(int)AudioType.SuccessLand].isPlaying);
@@ -152,29 +153,31 @@ public class MissionSceneTests
     public void RingCourseFollowsThePathScoresRingsAndJudgesTime()
     {
         TakeOff(1);
-        // The path's spline runs from the second to the second-last node of the file.
-        Assert.True(Vector3.Distance(new Vector3(0, 120, 900), Plane.keyPoint[0]) < 0.01f);
-        Assert.True(Vector3.Distance(new Vector3(0, 120, 3100), Plane.keyPoint[11]) < 0.01f);
-        Until(() => Plane.hasEnd, 30 * 80);
+        // The path's spline runs from the second to the second-last node of the file, the first ring at the take-off's height.
+        Assert.True(Vector3.Distance(new Vector3(0, 44, 750), Plane.keyPoint[0]) < 0.01f);
+        Assert.True(Vector3.Distance(new Vector3(0, 44, 2950), Plane.keyPoint[11]) < 0.01f);
+        string log = Fresh.Logged(() => Until(() => GameManager.instance.isOriginComplete, 30 * 80));
         Assert.Equal(12, RingController.ringCount);
-        Assert.All(RingController.rate, r => Assert.InRange(r, 0, 1));
-        Assert.InRange(RingController.hit_rate, 0.5f, 1);
-        Assert.True(Plane.isSuccess);
-        Assert.Equal(UITimeCount.hasPassedTime <= 60, Plane.isMasterLevel);
+        Assert.All(RingController.rate, r => Assert.InRange(r, 0.7f, 1));
+        Assert.InRange(RingController.hit_rate, 0.9f, 1);
+        Assert.True(Plane.isSuccess && Plane.isMasterLevel);
+        Assert.Contains("Mission success, master level, hit rate " + RingController.hit_rate.ToString("0.00") + ", " + UITimeCount.hasPassedTime + " s", log);
         Assert.Equal(3, GameManager.instance.battleCamera.switchVision);
 
         // The same course, judged on a clock already past maxTime, and one still inside masterTime.
         foreach (int passed in new[] { 150, 5 })
         {
             TakeOff(1);
-            Until(() => Plane.keyPoint != null && Plane.transform.position.z > 3000, 30 * 80);
+            Until(() => Plane.keyPoint != null && Plane.transform.position.z > 2800, 30 * 80);
             UITimeCount.isCounting = false;
             UITimeCount.hasPassedTime = passed;
-            Until(() => Plane.hasEnd, 30 * 20);
+            log = Fresh.Logged(() => Until(() => GameManager.instance.isOriginComplete, 30 * 20));
             Assert.Equal(passed < 100, Plane.isSuccess);
             Assert.Equal(passed < 60, Plane.isMasterLevel);
             if (passed > 100)
-                Assert.Equal(GameManager.FailReason.TimeNotEnough, GameManager.instance.failReason);
+                Assert.Contains("Mission failed: TimeNotEnough, hit rate ", log);
+            else
+                Assert.Contains("Mission success, master level, hit rate ", log);
         }
     }
 
@@ -270,6 +273,7 @@ public class MissionSceneTests
 
         Commands.Run("key Escape");
         Click("menuBt");
+        Assert.False(Adunion4Unity.Instance.isBannerShowing);
         Assert.Equal(200, GameData.money);
         Assert.Equal("1.PlaneShow", Application.loadedLevelName);
     }

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -40,6 +41,8 @@ public class PanelTests
         Assert.False(Platform.canShowDailyBonus());
         GameData.Load();
         Assert.Equal(600, GameData.money);
+        Assert.Contains("s\tactivity.bonusDate\t" + System.DateTime.Now.ToString("yyyy-MM-dd"),
+            System.IO.File.ReadAllText(System.Environment.GetEnvironmentVariable("PLAYERPREFS")));
 
         Assert.NotNull(UISale.instance);
         Do("click saleClose");
@@ -145,7 +148,9 @@ public class PanelTests
         Do("click homeStart");
         Do("click setting");
         Assert.Equal("ON", UISetting.instance.notifyText.text);
+        Assert.True(PlayerPrefs.HasKey("activity.notification4"));
         Do("click notifyToggle");
+        Assert.False(PlayerPrefs.HasKey("activity.notification4"));
         Do("click steerToggle");
         Assert.Equal("OFF", UISetting.instance.notifyText.text);
         Assert.Equal("Tilt", UISetting.instance.steerText.text);
@@ -156,15 +161,15 @@ public class PanelTests
         Assert.Null(UISetting.instance);
         Assert.NotNull(UIPlaneShow.instance);
 
-        // Energy video: +1 energy, 20 minutes less; its popup blocks back until ok.
+        // Energy video: +1 energy, 20 minutes off the time left (500 s passed already); its popup blocks back until ok.
         GameData.currentEnergy = 6;
         GameData.setEnergy(6);
         GameData.setEnergyNeedTime(5000);
-        EnergyTiming.instance.StartCountTime();
+        PlayerPrefs.SetString("energyStartTime", (EnergyTiming.Now() - 500).ToString());
         Do("click energy");
         Do("click energyVideo");
         Assert.Equal(7, GameData.readEnergy());
-        Assert.Equal(3800, GameData.readEnergyNeedTime());
+        Assert.InRange(GameData.readEnergyNeedTime(), 3298, 3300);
         Assert.Equal("+1 energy", UIRewrdPopWindow.instance.rewardText.text);
         Do("click settingBack");
         Assert.NotNull(UIEnergy.instance);
@@ -184,6 +189,11 @@ public class PanelTests
         Do("click gold");
         Assert.True(UICoin.instance.gameObject.active);
         Assert.False(UIMoney.instance.gameObject.active);
+        Do("click coinVideo");
+        Do("click rewardOk");
+        // Every figure on screen agrees with the save.
+        Assert.All(Object.FindObjectsOfType<GUIText>().Where(t => t.name == "goldValue"), t => Assert.Equal("2", t.text));
+        Assert.All(Object.FindObjectsOfType<GUIText>().Where(t => t.name == "moneyValue"), t => Assert.Equal("200", t.text));
         Do("click shopBack");
         Assert.Null(UIShop.instance);
         Assert.Equal(GameState.State.PlaneShow, GameState.state);

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Xunit;
@@ -34,23 +33,15 @@ public class PlatformTests
     public void NotificationsAreSetAndCancelled()
     {
         Init();
-        var log = new StringWriter();
-        TextWriter stdout = Console.Out;
-        Console.SetOut(log);
-        try
+        string log = Fresh.Logged(() =>
         {
             Platform.setNotification(3, false, 60, "Plane", Platform.notification[3]);
             Platform.setNotification(4, false, 90, "Plane", Platform.notification[4]);
             Platform.cancleNotification(4);
-            Assert.Contains(Platform.notification[3], log.ToString());
-            Assert.Contains("4 cancelled", log.ToString());
-            Platform.cancleAllNotification();
-            Assert.Contains("3 cancelled", log.ToString());
-        }
-        finally
-        {
-            Console.SetOut(stdout);
-        }
+        });
+        Assert.Contains(Platform.notification[3], log);
+        Assert.Contains("4 cancelled", log);
+        Assert.Contains("3 cancelled", Fresh.Logged(Platform.cancleAllNotification));
     }
 
     [Fact]
@@ -103,9 +94,10 @@ public class PlatformTests
         GameData.currentEnergy = 5;
         GameData.setEnergy(5);
         GameData.setEnergyNeedTime(6000);
+        EnergyTiming.instance.StartCountTime();
         Platform.playRewardVideo();
         Assert.Equal(6, GameData.readEnergy());
-        Assert.Equal(4800, GameData.readEnergyNeedTime());
+        Assert.InRange(GameData.readEnergyNeedTime(), 4799, 4800);
 
         ui.BuyMoney();
         Fresh.Frames(2);

@@ -35,4 +35,21 @@ static class Fresh
     {
         Frames((int)Math.Ceiling(seconds * 30));
     }
+
+    // What run prints (the game's Debug.Log lines among it).
+    public static string Logged(Action run)
+    {
+        TextWriter stdout = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            run();
+        }
+        finally
+        {
+            Console.SetOut(stdout);
+        }
+        return log.ToString();
+    }
 }
