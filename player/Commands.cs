@@ -107,6 +107,8 @@ public static class Commands
         PlayerLoop.Frame();
     }
 
+    static string One(float f) => f.ToString("0.0", CultureInfo.InvariantCulture);
+
     // The lines for t and its subtree; an object that shows nothing itself is listed by name above what it holds that shows.
     static List<string> Show(Transform t, int depth)
     {
@@ -118,9 +120,11 @@ public static class Commands
         if (go.guiText != null && go.guiText.enabled)
             s += " \"" + go.guiText.text.Replace("\n", "\\n") + "\"";
         if (go.guiTexture != null && go.guiTexture.enabled)
-            s += " [" + (go.guiTexture.texture == null ? "" : go.guiTexture.texture.name) + "]";
+            s += " [" + (go.guiTexture.texture == null ? "" : go.guiTexture.texture.name) + "] width " + One(go.guiTexture.pixelInset.width);
         if (go.renderer != null && go.renderer.enabled)
             s += " at " + t.position;
+        if (s != "" && Mathf.Abs(Mathf.DeltaAngle(0, t.eulerAngles.z)) >= 0.05f)
+            s += " angle " + One(t.eulerAngles.z);
         for (int i = 0; i < t.childCount; i++)
             lines.AddRange(Show(t.GetChild(i), depth + 1));
         if (s != "" || lines.Count > 0)

@@ -9,7 +9,8 @@ class UnityPlayerActivity
     static string Day(int daysAgo) => DateTime.Now.Date.AddDays(-daysAgo).ToString("yyyy-MM-dd");
 
     public bool isUnityAndroidConnectSuccess() => true;
-    public float internalGetLeftTime() => Math.Max(0, 5000 - Time.realtimeSinceStartup * 1000);
+    // How long the fake loading has been shown (ms): since this program started.
+    public float internalGetLeftTime() => Time.realtimeSinceStartup * 1000;
     public void internalHideFakeLoading() => Debug.Log("activity: fake loading hidden");
 
     public void internalSetNotification(int id, int hasGetReward, long delay, string title, string message)
@@ -49,7 +50,7 @@ class UnityPlayerActivity
         PlayerPrefs.SetString(P + "bonusDate", Day(0));
     }
 
-    // Time-limited offer: 24 hours from its first use, over once completed.
+    // Time-limited offer: 24 hours from its start (first use, or saved as not completed), over once completed.
     DateTime OfferStart()
     {
         if (!PlayerPrefs.HasKey(P + "offerStart"))
@@ -59,7 +60,8 @@ class UnityPlayerActivity
 
     public void internalSaveTimeLimitedOffer(int completed)
     {
-        OfferStart();
+        if (completed == 0)
+            PlayerPrefs.SetString(P + "offerStart", DateTime.Now.ToString("o"));
         PlayerPrefs.SetInt(P + "offerCompleted", completed);
     }
 

@@ -20,7 +20,7 @@ public class DataTests
         GameData.exp = 1000000;
         Assert.False(PlayerLevel.IsLevelUp(30));
 
-        // Leaving level 2 costs level 1's experience, and the rest is saved.
+        // Reaching level 2 costs level 1's experience, and the rest is saved.
         GameData.exp = 300;
         PlayerLevel.ResetExpAfterLevelUp(2);
         Assert.Equal(200, GameData.exp);

@@ -206,6 +206,7 @@ public class MenuSceneTests
         Assert.Equal(new[] { "300", "7", "2" }, new[] { bar.moneyValue.text, bar.goldValue.text, bar.playerLevel.text });
         Assert.Equal(new[] { 2, 50 }, new[] { GameData.readPlayerLevel(), GameData.readExperence() });
         Assert.Equal(100f * 50 / PlayerLevel.GetLevelUpExp(2), bar.levelProcess.pixelInset.width, 3);
+        Assert.Contains("levelProcess [] width 20.0\n", Fresh.Logged(() => Commands.Run("show")));
         Assert.Equal(6, bar.energy_grid.Count(g => g.activeInHierarchy));
         Assert.Matches("^01:(20:00|19:5[0-9])$", bar.energyTiming.text);
 

@@ -288,6 +288,7 @@ public class MissionSceneTests
         Commands.Run("wait 10");
         Assert.Equal(full - 10, PassengerPlane.instance.oil, 0);
         Assert.Equal(0, Mathf.DeltaAngle(540 - 335 * PassengerPlane.instance.oil / full, needle.localEulerAngles.z), 0);
+        Assert.Contains("oilPointer [] width 8.0 angle " + needle.localEulerAngles.z.ToString("0.0") + "\n", Fresh.Logged(() => Commands.Run("show")));
         Commands.Run("key Escape");
         Click("retry");
         Assert.Equal(full, PassengerPlane.instance.oil, 0);

@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Xunit;
@@ -26,7 +28,18 @@ public class PlatformTests
     {
         Init();
         Assert.NotNull(Platform.currentActivity);
-        Assert.InRange(Platform.lanuchWaitTime, 0.1f, 5f);
+
+        // The player as started: the launch waits out the 5 s of fake loading, then hides it.
+        ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Player.dll"))
+            { RedirectStandardInput = true, RedirectStandardOutput = true };
+        start.Environment["PLAYERPREFS"] = Path.Combine(Path.GetTempPath(), "launch-" + Environment.ProcessId + ".prefs");
+        using Process player = Process.Start(start);
+        player.StandardInput.Write("wait 4.9\nmark\nwait 0.2\n");
+        player.StandardInput.Close();
+        string output = player.StandardOutput.ReadToEnd();
+        player.WaitForExit();
+        Assert.Contains("lanuchWaitTime:5\n", output);
+        Assert.Matches("unknown command: mark\n(.*\n)*activity: fake loading hidden", output);
     }
 
     [Fact]
@@ -76,6 +89,11 @@ public class PlatformTests
         Assert.InRange(Platform.getRemainLimitedTime(), 86396, 86398);
         Platform.completeCurrentTimeLimitedOffer();
         Assert.Equal(-1, Platform.getRemainLimitedTime());
+
+        // Started again after an old one: the next launch reads a whole new 24 hours.
+        PlayerPrefs.SetString("activity.offerStart", DateTime.Now.AddDays(-2).ToString("o"));
+        Platform.startTimeLimitedOffer();
+        Assert.InRange(Platform.currentActivity.Call<int>("internalGetRemainLimitedTime"), 86398, 86400);
     }
 
     [Fact]
