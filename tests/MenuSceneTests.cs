@@ -42,15 +42,6 @@ public class MenuSceneTests
         Run("click homeStart");
     }
 
-    static void SetEnergy(int energy, int needTime, long passed)
-    {
-        GameData.currentEnergy = energy;
-        GameData.setEnergy(energy);
-        GameData.energyNeedTime = needTime;
-        GameData.setEnergyNeedTime(needTime);
-        PlayerPrefs.SetString("energyStartTime", (EnergyTiming.Now() - passed).ToString());
-    }
-
     [Fact]
     public void Job1_SceneStartShowsPlanesStartsTheSaleOnceAndPicksTheScreen()
     {
@@ -102,10 +93,10 @@ public class MenuSceneTests
         Assert.True(Ctrl.isShowRewardPopWindow);
 
         // Under 5 energy the notification hint shows, once a save.
-        ToPlaneShow(() => SetEnergy(4, 7200, 0));
+        ToPlaneShow(() => Fresh.SetEnergy(4, 7200, 0));
         Assert.NotNull(UIHintStartNotification.instance);
         Assert.True(Ctrl.isHintStartNotification && GameData.hasHintNotification);
-        Open(() => { SetEnergy(4, 7200, 0); GameData.setHasHintNotification(true); });
+        Open(() => { Fresh.SetEnergy(4, 7200, 0); GameData.setHasHintNotification(true); });
         Run("click homeStart");
         Assert.Null(UIHintStartNotification.instance);
     }
@@ -113,7 +104,7 @@ public class MenuSceneTests
     [Fact]
     public void Job4_TaskWithoutEnergyOpensTheEnergyScreenOnce()
     {
-        ToPlaneShow(() => SetEnergy(0, 12000, 0));
+        ToPlaneShow(() => Fresh.SetEnergy(0, 12000, 0));
         Run("click task");
         Assert.NotNull(UIEnergy.instance);
         Assert.True(Ctrl.isBuyEnergy);
@@ -200,7 +191,7 @@ public class MenuSceneTests
             GameData.setMoney(300);
             GameData.setGold(7);
             GameData.setExperence(150);
-            SetEnergy(6, 4800, 0);
+            Fresh.SetEnergy(6, 4800, 0);
         });
         UIPlanShowPublic bar = UIPlanShowPublic.instance;
         Assert.Equal(new[] { "300", "7", "2" }, new[] { bar.moneyValue.text, bar.goldValue.text, bar.playerLevel.text });
@@ -229,19 +220,19 @@ public class MenuSceneTests
     [Fact]
     public void EnergyComesBackOneEvery1200SecondsUpToTen()
     {
-        ToPlaneShow(() => SetEnergy(5, 6000, 2500));
+        ToPlaneShow(() => Fresh.SetEnergy(5, 6000, 2500));
         Assert.Equal(7, GameData.readEnergy());
         Assert.InRange(GameData.readEnergyNeedTime(), 3498, 3500);
         Assert.InRange(EnergyTiming.instance.GetPassedTime(), 0, 1);
         Assert.Equal(7, UIPlanShowPublic.instance.energy_grid.Count(g => g.activeInHierarchy));
 
         // Less than a refill step passed, but the time left is up: full, every slot shown.
-        SetEnergy(9, 1000, 1100);
+        Fresh.SetEnergy(9, 1000, 1100);
         Fresh.Frames(6);
         Assert.Equal(10, GameData.readEnergy());
         Assert.Equal(10, UIPlanShowPublic.instance.energy_grid.Count(g => g.activeInHierarchy));
 
-        SetEnergy(8, 2400, 99999);
+        Fresh.SetEnergy(8, 2400, 99999);
         Fresh.Frames(6);
         Assert.Equal(new[] { 10, 0 }, new[] { GameData.readEnergy(), GameData.readEnergyNeedTime() });
         Assert.False(UIPlanShowPublic.instance.energyTiming.gameObject.active);

@@ -162,10 +162,7 @@ public class PanelTests
         Assert.NotNull(UIPlaneShow.instance);
 
         // Energy video: +1 energy, 20 minutes off the time left (500 s passed already); its popup blocks back until ok.
-        GameData.currentEnergy = 6;
-        GameData.setEnergy(6);
-        GameData.setEnergyNeedTime(5000);
-        PlayerPrefs.SetString("energyStartTime", (EnergyTiming.Now() - 500).ToString());
+        Fresh.SetEnergy(6, 5000, 500);
         Do("click energy");
         Do("click energyVideo");
         Assert.Equal(7, GameData.readEnergy());

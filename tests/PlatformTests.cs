@@ -109,10 +109,7 @@ public class PlatformTests
 
         PlaneShowGameManager.instance.BuyEnergy();
         Fresh.Frames(2);
-        GameData.currentEnergy = 5;
-        GameData.setEnergy(5);
-        GameData.setEnergyNeedTime(6000);
-        EnergyTiming.instance.StartCountTime();
+        Fresh.SetEnergy(5, 6000, 0);
         Platform.playRewardVideo();
         Assert.Equal(6, GameData.readEnergy());
         Assert.InRange(GameData.readEnergyNeedTime(), 4799, 4800);

@@ -36,6 +36,16 @@ static class Fresh
         Frames((int)Math.Ceiling(seconds * 30));
     }
 
+    // Energy, the time still needed to full, and the refill clock started `passed` seconds ago.
+    public static void SetEnergy(int energy, int needTime, long passed)
+    {
+        GameData.currentEnergy = energy;
+        GameData.setEnergy(energy);
+        GameData.energyNeedTime = needTime;
+        GameData.setEnergyNeedTime(needTime);
+        PlayerPrefs.SetString("energyStartTime", (EnergyTiming.Now() - passed).ToString());
+    }
+
     // What run prints (the game's Debug.Log lines among it).
     public static string Logged(Action run)
     {
