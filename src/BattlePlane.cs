@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 public class BattlePlane : AirPlane
@@ -196,10 +197,10 @@ public class BattlePlane : AirPlane
             str2 = str2.Split('(')[1];
             str2 = str2.Split(')')[0];
 
-            // Parsing uses the current culture, so a culture with a comma as its decimal separator
-            // would split or reject these values.
-            nodes[i] = new Vector3(float.Parse(str2.Split(',')[0]), float.Parse(str2.Split(',')[1]),
-                float.Parse(str2.Split(',')[2]));
+            // Parsed in the invariant culture, so a device whose culture uses a comma as its
+            // decimal separator reads the same values.
+            nodes[i] = new Vector3(float.Parse(str2.Split(',')[0], CultureInfo.InvariantCulture), float.Parse(str2.Split(',')[1], CultureInfo.InvariantCulture),
+                float.Parse(str2.Split(',')[2], CultureInfo.InvariantCulture));
         }
 
         str2 = str.Split('\n')[num + 1];
@@ -922,6 +923,7 @@ public class BattlePlane : AirPlane
 
         hasDelay = false;
         hasDelayTime = 0;
+        delaySuccessTimeWhenFighting = 2;
     }
 
 
@@ -1032,7 +1034,7 @@ public class BattlePlane : AirPlane
         if (cursor < keyCount && cursor > 0)
         {
             previousToTarget = keyPoint[cursor] - keyPoint[cursor - 1];
-            previousToPlane = myTransform.position - keyPoint[cursor - 1];
+            Vector3 previousToPlane = myTransform.position - keyPoint[cursor - 1];
             planeToPreviousDistance = Vector3.Distance(keyPoint[cursor - 1], transform.position);
             tempAngle = Vector3.Angle(previousToTarget, previousToPlane);
             planeDis = planeToPreviousDistance * Mathf.Sin(tempAngle * 0.0174f);
@@ -1213,7 +1215,7 @@ public class BattlePlane : AirPlane
         if (cursor < keyCount && cursor > 0)
         {
             previousToTarget = keyPoint[cursor] - keyPoint[cursor - 1];
-            previousToPlane = myTransform.position - keyPoint[cursor - 1];
+            Vector3 previousToPlane = myTransform.position - keyPoint[cursor - 1];
             planeToPreviousDistance = Vector3.Distance(keyPoint[cursor - 1], myTransform.position);
             tempAngle = Vector3.Angle(previousToTarget, previousToPlane);
             // Projects the plane onto the path line to find the nearest point, subPlane.

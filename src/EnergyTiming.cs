@@ -22,9 +22,9 @@ public class EnergyTiming : MonoBehaviour
 		return DateTime.Now.Ticks / TimeSpan.TicksPerSecond;
 	}
 
-	public void StartCountTime()
+	public void StartCountTime(float passed = 0)
 	{
-		PlayerPrefs.SetString("energyStartTime", Now().ToString());
+		PlayerPrefs.SetString("energyStartTime", (Now() - (long)passed).ToString());
 	}
 
 	public float GetPassedTime()

@@ -360,7 +360,7 @@ public class Platform : MonoBehaviour {
             GameData.currentEnergy = newEnergy;
 
             GameData.setEnergy(GameData.currentEnergy);
-			GameData.energyNeedTime = (int)EnergyTiming.instance.GetTimeLeft() - 1200;//  减少 20 分钟
+			GameData.energyNeedTime = GameData.readEnergyNeedTime() - 1200;//  减少 20 分钟
 
             if (GameData.energyNeedTime <= 0)
             {
@@ -372,7 +372,8 @@ public class Platform : MonoBehaviour {
             }
 
             GameData.setEnergyNeedTime(GameData.energyNeedTime);
-            EnergyTiming.instance.StartCountTime();
+            // The time already passed toward the next point stays on the clock.
+            EnergyTiming.instance.StartCountTime(EnergyTiming.instance.GetPassedTime());
         }
         else
         {

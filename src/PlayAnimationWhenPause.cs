@@ -32,7 +32,8 @@ public class PlayAnimationWhenPause : MonoBehaviour
 	
 	void OnDestroy()
 	{
-		_instance = null;
+		if (_instance == this)
+			_instance = null;
 	}
 	
 	public void playAnimation(AnimationState anim)

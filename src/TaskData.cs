@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 // Missions from gameData/task: kind,levelID,method,ringId,airports(;),timeLimit,maxTime,masterTime,exp
@@ -18,9 +19,9 @@ public static class TaskData {
 			t.method = (PlayingMethod.Method)Enum.Parse(typeof(PlayingMethod.Method), s[2]);
 			t.ringId = int.Parse(s[3]);
 			t.airports = Array.ConvertAll(s[4].Split(';'), int.Parse);
-			t.timeLimit = float.Parse(s[5]);
-			t.maxTime = float.Parse(s[6]);
-			t.masterTime = float.Parse(s[7]);
+			t.timeLimit = float.Parse(s[5], CultureInfo.InvariantCulture);
+			t.maxTime = float.Parse(s[6], CultureInfo.InvariantCulture);
+			t.masterTime = float.Parse(s[7], CultureInfo.InvariantCulture);
 			t.exp = int.Parse(s[8]);
 			(s[0] == "battle" ? b : p).Add(t);
 		}

@@ -128,18 +128,18 @@ public class UIPlanShowPublic : MonoBehaviour
 					}
 					GameData.currentEnergy = tempNum;
 					GameData.setEnergy(GameData.currentEnergy);
-					// The stored remaining time is reduced by the elapsed time; at or below zero
-					// the bar is treated as full.
-					GameData.energyNeedTime = GameData.readEnergyNeedTime() - (int)passedtime;
+					// The stored remaining time is reduced by the whole steps added; at or below
+					// zero the bar is treated as full.
+					GameData.energyNeedTime = GameData.readEnergyNeedTime() - addEnergy*energyBackSpeed;
 					if (GameData.energyNeedTime <= 0) {
 						GameData.energyNeedTime = 0;
 						GameData.currentEnergy = 10;
 						GameData.setEnergy(GameData.currentEnergy);
 					}
 					GameData.setEnergyNeedTime(GameData.energyNeedTime);
-					// Restarts the timer so the same elapsed time is not counted again on the next
-					// check.
-					EnergyTiming.instance.StartCountTime();
+					// Restarts the timer so the same steps are not counted again on the next check;
+					// the part of a step already passed stays on it.
+					EnergyTiming.instance.StartCountTime(passedtime - addEnergy*energyBackSpeed);
 					GameData.saveData();
 					Show();
 				}

@@ -166,7 +166,7 @@ public class UIPlaneShow : MonoBehaviour {
         // created from Resources only when no copy exists.
         if (GameData.currentEnergy< 5 && !GameData.hasHintNotification) {
             if(UIHintStartNotification.instance == null){
-                uihintStartNotification = Instantiate( Resources.Load("UI/Home/UIHintStartNotification")) as UIHintStartNotification;
+                uihintStartNotification = (Instantiate( Resources.Load("UI/Home/UIHintStartNotification")) as GameObject).GetComponent<UIHintStartNotification>();
                 
             }
             if(UIHintStartNotification.instance != null){

@@ -222,8 +222,8 @@ public class MenuSceneTests
     {
         ToPlaneShow(() => Fresh.SetEnergy(5, 6000, 2500));
         Assert.Equal(7, GameData.readEnergy());
-        Assert.InRange(GameData.readEnergyNeedTime(), 3498, 3500);
-        Assert.InRange(EnergyTiming.instance.GetPassedTime(), 0, 1);
+        Assert.Equal(3600, GameData.readEnergyNeedTime());
+        Assert.InRange(EnergyTiming.instance.GetPassedTime(), 100, 101);
         Assert.Equal(7, UIPlanShowPublic.instance.energy_grid.Count(g => g.activeInHierarchy));
 
         // Less than a refill step passed, but the time left is up: full, every slot shown.

@@ -164,6 +164,16 @@ public class MissionSceneTests
         Assert.Contains("Mission success, master level, hit rate " + RingController.hit_rate.ToString("0.00") + ", " + UITimeCount.hasPassedTime + " s", log);
         Assert.Equal(3, GameManager.instance.battleCamera.switchVision);
 
+        // Off the path within maxDis the heading is the player's; farther off the plane is turned back toward it.
+        TakeOff(1);
+        Until(() => Plane.keyPoint != null && Plane.transform.position.z > 1400, 30 * 20);
+        Plane.transform.position += Vector3.right * 30;
+        Commands.Run("wait 2");
+        Assert.Equal(30, Plane.transform.position.x, 0);
+        Plane.transform.position += Vector3.right * 50;
+        Commands.Run("wait 2");
+        Assert.InRange(Plane.transform.position.x, 50, 75);
+
         // The same course, judged on a clock already past maxTime, and one still inside masterTime.
         foreach (int passed in new[] { 150, 5 })
         {
@@ -225,7 +235,7 @@ public class MissionSceneTests
         Plane.isSuccess = true;
         Plane.transform.eulerAngles = new Vector3(340, 0, 30);
         float z = Plane.transform.position.z;
-        PlayerLoop.Frame();
+        Commands.Run("wait 2.1");
         Assert.True(Plane.hasDelay);
         Commands.Run("wait 3");
         Assert.Equal(0, Mathf.DeltaAngle(0, Plane.transform.eulerAngles.x), 0);

@@ -166,7 +166,7 @@ public class PanelTests
         Do("click energy");
         Do("click energyVideo");
         Assert.Equal(7, GameData.readEnergy());
-        Assert.InRange(GameData.readEnergyNeedTime(), 3298, 3300);
+        Assert.InRange(EnergyTiming.instance.GetTimeLeft(), 3298, 3300);
         Assert.Equal("+1 energy", UIRewrdPopWindow.instance.rewardText.text);
         Do("click settingBack");
         Assert.NotNull(UIEnergy.instance);
