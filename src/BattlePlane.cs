@@ -82,8 +82,8 @@ public class BattlePlane : AirPlane
     private bool hasSetOriginSpeed;
     private float timeFactor;
     private float ySpeed;
-    private float diff1;
-    private float diff2;
+    private float smoothedHeightError;
+    private float heightError;
     private float wantedHeight;
     private Vector2 previousToPlane;
     private Vector2 previousToCurrent;
@@ -182,30 +182,30 @@ public class BattlePlane : AirPlane
     /// </summary>
     private void GetNodes()
     {
-        string str = nodeText.text;
+        string text = nodeText.text;
         // The whole text is split again for every line read, so parsing cost grows with the square
         // of the node count.
-        string str2 = str.Split('\n')[0];
+        string line = text.Split('\n')[0];
 
-        int num = int.Parse(str2);
-        nodes = new Vector3[num];
-        for (int i = 0; i < num; i++)
+        int nodeCount = int.Parse(line);
+        nodes = new Vector3[nodeCount];
+        for (int i = 0; i < nodeCount; i++)
         {
-            str2 = str.Split('\n')[i + 1];
+            line = text.Split('\n')[i + 1];
 
             //去掉括弧
-            str2 = str2.Split('(')[1];
-            str2 = str2.Split(')')[0];
+            line = line.Split('(')[1];
+            line = line.Split(')')[0];
 
             // Parsed in the invariant culture, so a device whose culture uses a comma as its
             // decimal separator reads the same values.
-            nodes[i] = new Vector3(float.Parse(str2.Split(',')[0], CultureInfo.InvariantCulture), float.Parse(str2.Split(',')[1], CultureInfo.InvariantCulture),
-                float.Parse(str2.Split(',')[2], CultureInfo.InvariantCulture));
+            nodes[i] = new Vector3(float.Parse(line.Split(',')[0], CultureInfo.InvariantCulture), float.Parse(line.Split(',')[1], CultureInfo.InvariantCulture),
+                float.Parse(line.Split(',')[2], CultureInfo.InvariantCulture));
         }
 
-        str2 = str.Split('\n')[num + 1];
+        line = text.Split('\n')[nodeCount + 1];
 
-        keyCount = int.Parse(str2);
+        keyCount = int.Parse(line);
         // Twice as many key points as the file asks for, so a file count of 10 gives 20 samples
         // along the spline.
         keyCount = keyCount*2;
@@ -375,13 +375,13 @@ public class BattlePlane : AirPlane
                 //当关卡为飞机返回基地停靠时，当飞机在跑道上速度小于0.01时过关
                 if (PlayingMethod.method == PlayingMethod.Method.BattleFlyingLand && isOnRunway && fly_speed < 0.01f)
                 {
-                    int num = BattleSceneLoader.airportsId.Length;
-                    if (hasGotAirportNum < num && getAirport[BattleSceneLoader.airportsId[hasGotAirportNum] - 1])
+                    int airportCount = BattleSceneLoader.airportsId.Length;
+                    if (hasGotAirportNum < airportCount && getAirport[BattleSceneLoader.airportsId[hasGotAirportNum] - 1])
                     {
                         hasGotAirportNum++;
                         // An intermediate airport only plays the landing sound. Reaching the last
                         // required airport completes the level.
-                        if (hasGotAirportNum < num)
+                        if (hasGotAirportNum < airportCount)
                         {
                             if (MonoInstance<AudioController>.instance != null)
                             {
@@ -907,15 +907,13 @@ public class BattlePlane : AirPlane
         heightCursor = 0;
         hasGotAirportNum = 0;
         isTurn = false;
-        // These reuse the constants for their values only: up_speed is 10 and planeBackSpeed is
-        // 20.
-        up_speed = FailDownSpeed;
+        up_speed = 10;
         wantedUpAngleLerpSpeed = 35;
         maxTranslateSpeed = 1;
         angleyLerpSpeed = 100;
         translateRatio = 0.1f;
         directionLerpSpeed = 1.0f;
-        planeBackSpeed = FailRotatedSpeed;
+        planeBackSpeed = 20;
         anglexLerpSpeedWhenBack = 5;
         maxAngleBetweenPlaneAndPath = 40;
         showSpeed = 0;
@@ -948,15 +946,15 @@ public class BattlePlane : AirPlane
             posy = myTransform.position.y;
             float curHeight = posy;
             wantedHeight = Mathf.Lerp(planeOriginPos.y, keyPoint[heightCursor].y, gain);
-            diff2 = wantedHeight - curHeight;
+            heightError = wantedHeight - curHeight;
             // The height error is smoothed toward its target at 0.1 of deltaTime per frame, so
             // large height changes are applied over several seconds.
-            diff1 = Mathf.Lerp(diff1, diff2, GameManager.deltaTime * 0.1f);
+            smoothedHeightError = Mathf.Lerp(smoothedHeightError, heightError, GameManager.deltaTime * 0.1f);
             if (isFloatEquel(0, Time.timeScale))
             {
-                diff1 = 0;
+                smoothedHeightError = 0;
             }
-            posy += diff1;
+            posy += smoothedHeightError;
             myTransform.position = new Vector3(myTransform.position.x, posy, myTransform.position.z);
         }
     }
@@ -1062,9 +1060,9 @@ public class BattlePlane : AirPlane
 
         // Takeoff acceleration: addspeed rises by 10 per frame until it is at least 20, then
         // showSpeed climbs toward maxFlySpeed.
-        if (addspeed < FailRotatedSpeed)
+        if (addspeed < 20)
         {
-            addspeed += FailDownSpeed;
+            addspeed += 10;
         }
         if (showSpeed < maxFlySpeed)
         {
@@ -1076,7 +1074,7 @@ public class BattlePlane : AirPlane
         //最开始的转向调整，让飞机头朝向
         if (isAutoTurn)
         {
-            originAngley = Mathf.Lerp(originAngley, 0, FailDownSpeed * GameManager.deltaTime);
+            originAngley = Mathf.Lerp(originAngley, 0, 10 * GameManager.deltaTime);
             myTransform.eulerAngles = new Vector3(0, originAngley, 0);
 
             if (isFloatEquel(originAngley, 0))
@@ -1087,7 +1085,7 @@ public class BattlePlane : AirPlane
         //上升前的微抬机头，让飞机先往外走
         if (isWillFly)
         {
-            originAnglex = Mathf.Lerp(originAnglex, willFlyanglex, FailRotatedSpeed * GameManager.deltaTime);
+            originAnglex = Mathf.Lerp(originAnglex, willFlyanglex, 20 * GameManager.deltaTime);
             myTransform.eulerAngles = new Vector3(originAnglex, originAngley, 0);
         }
         //起飞后起飞动画的拉机头
