@@ -228,7 +228,7 @@ public class UIPlanShowController : MonoBehaviour {
 
         // The sale is off when its time has run out or it has already been bought. The result is
         // written to saved data so other screens read the same value.
-        float t = (float)SaleTiming.instance.GetTimeLeft();
+        float t = SaleTiming.instance.GetTimeLeft();
         if (t <= 0 || GameData.readHasBuySale())
         {
             t = 0;

@@ -121,12 +121,12 @@ public class UIPlanShowPublic : MonoBehaviour
 				// points are added.
 				int addEnergy = (int) passedtime/energyBackSpeed;
 				if (addEnergy > 0) {
-					int tempNum = GameData.currentEnergy + addEnergy;
+					int newEnergy = GameData.currentEnergy + addEnergy;
 					// Clamped so a long absence cannot push energy past the cap.
-					if (tempNum > 10) {
-						tempNum = 10;
+					if (newEnergy > 10) {
+						newEnergy = 10;
 					}
-					GameData.currentEnergy = tempNum;
+					GameData.currentEnergy = newEnergy;
 					GameData.setEnergy(GameData.currentEnergy);
 					// The stored remaining time is reduced by the whole steps added; at or below
 					// zero the bar is treated as full.
@@ -199,10 +199,8 @@ public class UIPlanShowPublic : MonoBehaviour
 		for (int i = GameData.readEnergy();i<10;i++) {
 			energy_grid[i].gameObject.SetActiveRecursively(false);
 		}
-		int money = GameData.readMoney();
-		int gold = GameData.readGold();
-		moneyValue.text = money.ToString();
-		goldValue.text = gold.ToString();
+		moneyValue.text = GameData.readMoney().ToString();
+		goldValue.text = GameData.readGold().ToString();
 		this.LevelShow();
 	}
 	
