@@ -119,7 +119,7 @@ public class UIMyPlane : MonoBehaviour
 	{
 		gameObject.SetActiveRecursively(true);
 		transform.position = Vector3.zero;
-		// Nothing in this slice starts a maintenance, so its buttons stay hidden.
+		// Nothing starts a maintenance, so its buttons stay hidden.
 		MaintainceButtonHide();
 		FinishMaintainceBTHide();
 		if (PlaneShowCamera.isPassengerPlane)

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Rating panel: the controller only closes it (nothing in this slice opens it).
+// Rating panel: the controller only closes it (nothing opens it).
 public class UIRate : MonoBehaviour
 {
 	public static UIRate instance;

@@ -43,7 +43,7 @@ public class MenuSceneTests
     }
 
     [Fact]
-    public void Job1_SceneStartShowsPlanesStartsTheSaleOnceAndPicksTheScreen()
+    public void SceneStartShowsPlanesStartsTheSaleOnceAndPicksTheScreen()
     {
         Open();
         Assert.Equal(4, Object.FindObjectsOfType<Renderer>().Count(r => r.name == "body"));
@@ -68,7 +68,7 @@ public class MenuSceneTests
     }
 
     [Fact]
-    public void Job3_PlaneShowStatsArrowsLowEnergyHintAndRewardVideo()
+    public void PlaneShowStatsArrowsLowEnergyHintAndRewardVideo()
     {
         ToPlaneShow();
         UIPlaneShow show = UIPlaneShow.instance;
@@ -102,7 +102,7 @@ public class MenuSceneTests
     }
 
     [Fact]
-    public void Job4_TaskWithoutEnergyOpensTheEnergyScreenOnce()
+    public void TaskWithoutEnergyOpensTheEnergyScreenOnce()
     {
         ToPlaneShow(() => Fresh.SetEnergy(0, 12000, 0));
         Run("click task");
@@ -146,7 +146,7 @@ public class MenuSceneTests
     }
 
     [Fact]
-    public void Job5_TapsDragsEscapeAndBack()
+    public void TapsDragsEscapeAndBack()
     {
         ToPlaneShow();
         Run("tap 400 60", "tap 400 420");
@@ -184,7 +184,7 @@ public class MenuSceneTests
     }
 
     [Fact]
-    public void Job6_HeaderShowsTheSaveAndOpensItsScreens()
+    public void HeaderShowsTheSaveAndOpensItsScreens()
     {
         ToPlaneShow(() =>
         {
@@ -239,7 +239,7 @@ public class MenuSceneTests
     }
 
     [Fact]
-    public void Job7_PersonalInfoShowsTheRecordAndCloses()
+    public void PersonalInfoShowsTheRecordAndCloses()
     {
         ToPlaneShow(() =>
         {
@@ -309,7 +309,7 @@ public class MenuSceneTests
     }
 
     [Fact]
-    public void Job10_TutorialTakesTheRightArrowThenTheTask()
+    public void TutorialTakesTheRightArrowThenTheTask()
     {
         string log = Fresh.Logged(() =>
         {

@@ -5,7 +5,7 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 using Xunit;
 
-// Job 19: Platform through the Android activity and ad SDK stand-ins, as the game calls them.
+// Platform through the Android activity and ad SDK stand-ins, as the game calls them.
 // Platform.init() runs once a process, so each test calls it (a no-op after the first) and measures changes, not absolutes.
 public class PlatformTests
 {
